@@ -1,0 +1,46 @@
+using UnityEngine;
+using System.Collections;
+
+/// <summary>
+/// Walks forward until it hits the player, attacks, and walks again three seconds later.
+/// </summary>
+public class SpiderScript : MonoBehaviour {
+
+	private bool isHit;
+	
+	void Start () {
+
+		isHit = false;
+	}
+
+
+	void Update () {
+		
+		if(!isHit){
+			// Translate with default Space.Self already uses local axes, so passing
+			// -transform.forward gives a direction that turns with the object. Speed is 4 units
+			// per second.
+			transform.Translate(-transform.forward *Time.deltaTime*4);
+		}
+	}
+
+	void OnCollisionEnter(Collision other){
+		
+		if(other.gameObject.tag == "Player"){
+			isHit = true;
+			animation.Stop();
+			animation.Play("attack");
+			StartCoroutine(ToggleHit());
+			GoatController.SharedController().Hit(gameObject, false);
+		}
+	}
+
+	/// <summary>
+	/// Movement stays stopped until this resumes it; each new hit starts its own timer.
+	/// </summary>
+	IEnumerator ToggleHit(){
+		yield return new WaitForSeconds(3.0f);
+		isHit = false;
+		animation.Play("walk");
+	}
+}
