@@ -215,6 +215,7 @@ public class Controller : MonoBehaviour
 	
     void Start() 
 	{
+		StartCoroutine(SetupInAppIds());
 	}
 	
 	

@@ -71,11 +71,11 @@ public class TapHandler : MonoBehaviour {
 			break;
 		case "BackButton":
 			Resources.UnloadUnusedAssets();
-			// From ProfileScene, or from a scene not listed, level stays empty and LoadLevelAsync
-			// receives an empty name.
+			// From a scene not listed, level stays empty and LoadLevelAsync receives an empty name.
 			string level = string.Empty;
 			switch(Application.loadedLevelName){
 			case "ProfileScene":
+				level = "MainMenuScene";
 				break;
 			case "SelectModeScene":
 				CreateLoadingGroup();
