@@ -11,8 +11,7 @@ public class GameplayTests : World
 
 	static SoundManager Sound()
 	{
-		GameObject obj = new GameObject("Sound");
-		obj.SetActive(false);
+		GameObject obj = Inactive("Sound");
 		SoundManager sound = obj.AddComponent<SoundManager>();
 		sound.backgroundSource = obj.AddComponent<AudioSource>();
 		sound.hitSource = obj.AddComponent<AudioSource>();

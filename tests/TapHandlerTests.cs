@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -218,12 +219,13 @@ public class TapHandlerTests : World
 		Click("LeaderboardButton");
 		Click("AchievementsButton");
 		Click("ShareButton");
+		Click("MoreGamesButton");
 		Click("MoreGamesGameOver");
 		Click("MoreGamesPause");
 		Assert.Contains("show leaderboard", Output);
 		Assert.Contains("show achievements", Output);
 		Assert.Contains("share: Come grow your Dog.", Output);
-		Assert.Contains("ad: more apps", Output);
+		Assert.Equal(2, Output.Split('\n').Count(line => line.StartsWith("ad: more apps")));
 		Assert.Contains("ad: interstitial", Output);
 
 		MainMenuScript menu = MainMenu();

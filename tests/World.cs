@@ -41,11 +41,18 @@ public abstract class World : IDisposable
 		new GameObject("CenterAnchor").tag = "CenterAnchor";
 	}
 
-	/// <summary>The first scene's Controller, its fields set before Awake as the scene sets them.</summary>
+	/// <summary>An inactive object, so its fields are set before Awake as a scene sets them.</summary>
+	protected static GameObject Inactive(string name)
+	{
+		GameObject obj = new GameObject(name);
+		obj.SetActive(false);
+		return obj;
+	}
+
+	/// <summary>The first scene's Controller.</summary>
 	protected static Controller StartController(bool isProVersion = false, bool isAmazon = false)
 	{
-		GameObject obj = new GameObject("Controller");
-		obj.SetActive(false);
+		GameObject obj = Inactive("Controller");
 		Controller controller = obj.AddComponent<Controller>();
 		controller.isProVersion = isProVersion;
 		controller.isAmazon = isAmazon;
@@ -90,29 +97,24 @@ public abstract class World : IDisposable
 
 	protected static MainMenuScript MainMenu()
 	{
-		GameObject obj = new GameObject("MainMenu");
-		obj.SetActive(false);
+		GameObject obj = Inactive("MainMenu");
 		MainMenuScript menu = obj.AddComponent<MainMenuScript>();
 		menu.energyLabel = Label(obj);
 		menu.rankLabel = Label(obj);
-		menu.proPopup = new GameObject("ProPopup");
-		menu.proPopup.SetActive(false);
+		menu.proPopup = Inactive("ProPopup");
 		obj.SetActive(true);
 		return menu;
 	}
 
 	protected static GameController Game()
 	{
-		GameObject obj = new GameObject("GameController");
-		obj.SetActive(false);
+		GameObject obj = Inactive("GameController");
 		GameController game = obj.AddComponent<GameController>();
 		game.energyLabel = Label(obj);
 		game.loadingLabel = Label(obj);
 		game.loadingLabel.gameObject.SetActive(false);
-		game.gameOverBox = new GameObject("GameOverBox");
-		game.gameOverBox.SetActive(false);
-		game.pausePanel = new GameObject("PausePanel");
-		game.pausePanel.SetActive(false);
+		game.gameOverBox = Inactive("GameOverBox");
+		game.pausePanel = Inactive("PausePanel");
 		obj.SetActive(true);
 		return game;
 	}
