@@ -76,9 +76,10 @@ static class Program
 					button.AddComponent<UIToggle>();
 				}
 			}
-			if (step == "RiderToggle")
+			UIToggle toggle = button.GetComponent<UIToggle>();
+			if (toggle)
 			{
-				button.GetComponent<UIToggle>().value = !button.GetComponent<UIToggle>().value;
+				toggle.value = !toggle.value;
 			}
 			button.SendMessage("OnClick");
 			break;
