@@ -10,6 +10,8 @@ using UnityEngine;
 static class Program
 {
 	static readonly List<UILabel> labels = new List<UILabel>();
+	static readonly List<GameObject> panels = new List<GameObject>();
+	static readonly List<GameObject> movers = new List<GameObject>();
 
 	static void Main(string[] args)
 	{
@@ -93,6 +95,14 @@ static class Program
 		{
 			Console.WriteLine("    " + label.name + ": " + label.text);
 		}
+		foreach (GameObject panel in panels.Where(panel => panel && panel.activeSelf))
+		{
+			Console.WriteLine("    " + panel.name + " shown");
+		}
+		foreach (GameObject mover in movers.Where(mover => mover))
+		{
+			Console.WriteLine("    " + mover.name + " at " + mover.transform.position);
+		}
 		GameObject window = GameObject.FindWithTag("Window");
 		if (window)
 		{
@@ -121,9 +131,18 @@ static class Program
 		return label;
 	}
 
+	static GameObject Panel(string name, GameObject parent)
+	{
+		GameObject panel = Make(name, parent);
+		panels.Add(panel);
+		return panel;
+	}
+
 	static void BuildScene(string scene)
 	{
 		labels.Clear();
+		panels.Clear();
+		movers.Clear();
 		new GameObject("CenterAnchor").tag = "CenterAnchor";
 		if (scene == "MainMenuScene")
 		{
@@ -131,7 +150,7 @@ static class Program
 			MainMenuScript script = menu.AddComponent<MainMenuScript>();
 			script.energyLabel = Label("Energy", menu);
 			script.rankLabel = Label("Rank", menu);
-			script.proPopup = Make("ProPopup", menu);
+			script.proPopup = Panel("ProPopup", menu);
 			menu.SetActive(true);
 		}
 		else if (scene == "ProfileScene")
@@ -159,8 +178,8 @@ static class Program
 		gameController.energyLabel = Label("Energy", game);
 		gameController.loadingLabel = Label("Loading", game);
 		gameController.loadingLabel.gameObject.SetActive(false);
-		gameController.gameOverBox = Make("GameOverBox", game);
-		gameController.pausePanel = Make("PausePanel", game);
+		gameController.gameOverBox = Panel("GameOverBox", game);
+		gameController.pausePanel = Panel("PausePanel", game);
 		game.SetActive(true);
 
 		GameObject player = new GameObject("Player");
@@ -206,5 +225,6 @@ static class Program
 		GameObject truckEnd = new GameObject("TruckEnd");
 		truckEnd.AddComponent<Collider>().isTrigger = true;
 		truckEnd.AddComponent<VehicleEndScript>();
+		movers.AddRange(new GameObject[] { spider, train, truck });
 	}
 }
