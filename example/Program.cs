@@ -10,8 +10,6 @@ using UnityEngine;
 static class Program
 {
 	static readonly List<UILabel> labels = new List<UILabel>();
-	static readonly List<GameObject> panels = new List<GameObject>();
-	static readonly List<GameObject> movers = new List<GameObject>();
 
 	static void Main(string[] args)
 	{
@@ -95,11 +93,11 @@ static class Program
 		{
 			Console.WriteLine("    " + label.name + ": " + label.text);
 		}
-		foreach (GameObject panel in panels.Where(panel => panel && panel.activeSelf))
+		foreach (string panel in new string[] { "PausePanel", "GameOverBox", "ProPopup" }.Where(panel => GameObject.Find(panel)))
 		{
-			Console.WriteLine("    " + panel.name + " shown");
+			Console.WriteLine("    " + panel + " shown");
 		}
-		foreach (GameObject mover in movers.Where(mover => mover))
+		foreach (GameObject mover in new string[] { "Spider", "Train", "Truck" }.Select(GameObject.Find).Where(mover => mover))
 		{
 			Console.WriteLine("    " + mover.name + " at " + mover.transform.position);
 		}
@@ -131,18 +129,9 @@ static class Program
 		return label;
 	}
 
-	static GameObject Panel(string name, GameObject parent)
-	{
-		GameObject panel = Make(name, parent);
-		panels.Add(panel);
-		return panel;
-	}
-
 	static void BuildScene(string scene)
 	{
 		labels.Clear();
-		panels.Clear();
-		movers.Clear();
 		new GameObject("CenterAnchor").tag = "CenterAnchor";
 		if (scene == "MainMenuScene")
 		{
@@ -150,7 +139,7 @@ static class Program
 			MainMenuScript script = menu.AddComponent<MainMenuScript>();
 			script.energyLabel = Label("Energy", menu);
 			script.rankLabel = Label("Rank", menu);
-			script.proPopup = Panel("ProPopup", menu);
+			script.proPopup = Make("ProPopup", menu);
 			menu.SetActive(true);
 		}
 		else if (scene == "ProfileScene")
@@ -178,8 +167,8 @@ static class Program
 		gameController.energyLabel = Label("Energy", game);
 		gameController.loadingLabel = Label("Loading", game);
 		gameController.loadingLabel.gameObject.SetActive(false);
-		gameController.gameOverBox = Panel("GameOverBox", game);
-		gameController.pausePanel = Panel("PausePanel", game);
+		gameController.gameOverBox = Make("GameOverBox", game);
+		gameController.pausePanel = Make("PausePanel", game);
 		game.SetActive(true);
 
 		GameObject player = new GameObject("Player");
@@ -225,6 +214,5 @@ static class Program
 		GameObject truckEnd = new GameObject("TruckEnd");
 		truckEnd.AddComponent<Collider>().isTrigger = true;
 		truckEnd.AddComponent<VehicleEndScript>();
-		movers.AddRange(new GameObject[] { spider, train, truck });
 	}
 }
