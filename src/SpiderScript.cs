@@ -17,10 +17,9 @@ public class SpiderScript : MonoBehaviour {
 	void Update () {
 		
 		if(!isHit){
-			// Translate with default Space.Self already uses local axes, so passing
-			// -transform.forward gives a direction that turns with the object. Speed is 4 units
-			// per second.
-			transform.Translate(-transform.forward *Time.deltaTime*4);
+			// Translate with default Space.Self already uses local axes, so -Vector3.forward is
+			// the spider's own back direction however it is turned. Speed is 4 units per second.
+			transform.Translate(-Vector3.forward *Time.deltaTime*4);
 		}
 	}
 

@@ -86,17 +86,20 @@ public class GameplayTests : World
 		GameObject spider = new GameObject("Spider");
 		spider.AddComponent<Animation>();
 		spider.AddComponent<SpiderScript>();
+		// Turned to face the world's x axis, it walks back along its own axis.
+		spider.transform.eulerAngles = new Vector3(0, 90, 0);
 
 		Host.Run(1);
-		Assert.Equal(-4, spider.transform.position.z, 3);
+		Assert.Equal(-4, spider.transform.position.x, 3);
+		Assert.Equal(0, spider.transform.position.z, 3);
 		Host.Collide(spider, player);
 		Host.Run(2.9f);
-		Assert.Equal(-4, spider.transform.position.z, 3);
+		Assert.Equal(-4, spider.transform.position.x, 3);
 		Assert.Contains("Spider plays animation attack", Output);
 		Assert.Equal(10, Controller.totalScore);
 		Host.Run(1);
 		Assert.Contains("Spider plays animation walk", Output);
-		Assert.True(spider.transform.position.z < -4);
+		Assert.True(spider.transform.position.x < -4);
 	}
 
 	[Fact]

@@ -321,12 +321,23 @@ namespace UnityEngine
 			set { localPosition = parentTransform == null ? value : value - parentTransform.position; }
 		}
 
-		// Nothing is rotated here, so the local axes are the world's.
-		public Vector3 forward { get { return new Vector3(0, 0, 1); } }
+		// In degrees, turned about z, then x, then y, as the engine's scene files give them.
+		public Vector3 eulerAngles;
 
+		public Vector3 forward { get { return Turn(Vector3.forward); } }
+
+		/// <summary>Moves along the local axes (the engine's default, Space.Self).</summary>
 		public void Translate(Vector3 translation)
 		{
-			localPosition = localPosition + translation;
+			localPosition = localPosition + Turn(translation);
+		}
+
+		Vector3 Turn(Vector3 v)
+		{
+			double z = eulerAngles.z * Math.PI / 180, x = eulerAngles.x * Math.PI / 180, y = eulerAngles.y * Math.PI / 180;
+			v = new Vector3((float)(v.x * Math.Cos(z) - v.y * Math.Sin(z)), (float)(v.x * Math.Sin(z) + v.y * Math.Cos(z)), v.z);
+			v = new Vector3(v.x, (float)(v.y * Math.Cos(x) - v.z * Math.Sin(x)), (float)(v.y * Math.Sin(x) + v.z * Math.Cos(x)));
+			return new Vector3((float)(v.x * Math.Cos(y) + v.z * Math.Sin(y)), v.y, (float)(v.z * Math.Cos(y) - v.x * Math.Sin(y)));
 		}
 
 		public T[] GetComponentsInChildren<T>() where T : Component

@@ -19,6 +19,7 @@ namespace UnityEngine
 		}
 
 		public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
+		public static Vector3 forward { get { return new Vector3(0, 0, 1); } }
 
 		public static Vector3 operator +(Vector3 a, Vector3 b)
 		{
