@@ -71,8 +71,8 @@ public class TapHandler : MonoBehaviour {
 			break;
 		case "BackButton":
 			Resources.UnloadUnusedAssets();
-			// From a scene not listed, level stays empty and LoadLevelAsync receives an empty name.
-			string level = string.Empty;
+			// From a scene not listed, Back goes to the main menu.
+			string level = "MainMenuScene";
 			switch(Application.loadedLevelName){
 			case "ProfileScene":
 				level = "MainMenuScene";

@@ -62,7 +62,7 @@ public class TapHandlerTests : World
 	[InlineData("MapSelectScene", "SelectModeScene")]
 	[InlineData("MapSelectScene2", "SelectModeScene")]
 	[InlineData("MissionSelectScene", "MapSelectScene2")]
-	[InlineData("MapsScene", "MapsScene")]
+	[InlineData("MapsScene", "MainMenuScene")]
 	public void BackGoesToTheSceneBefore(string scene, string before)
 	{
 		StartController();
