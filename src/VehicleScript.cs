@@ -12,7 +12,7 @@ public class VehicleScript : MonoBehaviour {
 
 	void Update(){
 		if(!isStopped){
-			transform.Translate(transform.forward * speed * Time.deltaTime);
+			transform.Translate(Vector3.forward * speed * Time.deltaTime);
 		}
 	}
 

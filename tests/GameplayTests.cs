@@ -114,6 +114,7 @@ public class GameplayTests : World
 		GameObject car = new GameObject("Car");
 		car.tag = "Car";
 		car.AddComponent<VehicleScript>();
+		car.transform.eulerAngles = new Vector3(0, 90, 0);
 
 		Host.Run(1);
 		Host.Collide(end, car);
@@ -121,7 +122,7 @@ public class GameplayTests : World
 		float stoppedAt = train.transform.position.z;
 		Host.Run(0.9f);
 		Assert.Equal(stoppedAt, train.transform.position.z);
-		Assert.True(car.transform.position.z > stoppedAt);
+		Assert.True(car.transform.position.x > stoppedAt);
 		Host.Run(0.2f);
 		Assert.True(train.transform.position.z < stoppedAt);
 
