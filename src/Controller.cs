@@ -1079,8 +1079,7 @@ public class Controller : MonoBehaviour
 	#endregion
 	
 /// <summary>
-/// Parses only the first character of the OS string. A two-digit major version such as 10 reads as
-/// 1, and a failed parse returns 0.
+/// Parses the major version, up to the first dot of the OS string; a failed parse returns 0.
 /// </summary>
 public float iOSVersion
 {
@@ -1088,7 +1087,7 @@ public float iOSVersion
     {
         float version = -1;
         string strversion = SystemInfo.operatingSystem.Replace("iPhone OS ", string.Empty);
-        float.TryParse( strversion.Substring( 0, 1 ), out version );
+        float.TryParse( strversion.Split( '.' )[0], out version );
         return version;
     }
 }
@@ -1145,16 +1144,16 @@ public float iOSVersion
 	/// </summary>
 	public void SetTotalScore(int score)
 	{
-		score = score + GetTotalScore();
+		int previous = GetTotalScore();
+		score = score + previous;
 		SaveValue(totalScoreKey, score);
 		
-		// The score achievements fire only when the new total falls within 1000 points above the
-		// threshold. A single large gain that jumps past that window never reports it.
-		if(score >= 100000 && score <=(100000 + 1000))
+		// The score achievements fire when the new total reaches the threshold from below it.
+		if(score >= 100000 && previous < 100000)
 		{
 			KTGameCenter.SharedCenter().SubmitAchievement(100, "grp.com.dinosaur.simulator.unlimited.100000points",true);
 		}
-		else if(score >= 50000 && score <= (50000+1000))
+		else if(score >= 50000 && previous < 50000)
 		{
 			KTGameCenter.SharedCenter().SubmitAchievement(100, "grp.com.dinosaur.simulator.unlimited.50000points",true);
 		}

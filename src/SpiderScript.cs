@@ -29,13 +29,14 @@ public class SpiderScript : MonoBehaviour {
 			isHit = true;
 			animation.Stop();
 			animation.Play("attack");
+			StopAllCoroutines();
 			StartCoroutine(ToggleHit());
 			GoatController.SharedController().Hit(gameObject, false);
 		}
 	}
 
 	/// <summary>
-	/// Movement stays stopped until this resumes it; each new hit starts its own timer.
+	/// Movement stays stopped until this resumes it; a new hit stops the earlier timer and starts its own.
 	/// </summary>
 	IEnumerator ToggleHit(){
 		yield return new WaitForSeconds(3.0f);

@@ -101,16 +101,16 @@ public class TapHandler : MonoBehaviour {
 			Application.LoadLevel("MapsScene");
 			break;
 		case "RestartButton":
-			// Restart costs energy. If energy is spent but loading is already under way, the
-			// method returns after the energy is taken and no new load starts.
+			// Restart costs energy. While loading is already under way, the method returns
+			// before any energy is taken and no new load starts.
+			if(GameController.SharedController().loadingLabel.gameObject.activeSelf){
+				return;
+			}
 			if(!Controller.SharedController().DecreaseEnergy()){
 				LaunchLowEnergyWindow();
 			}else{
 				if(Controller.SharedController().IsUnlimitedTimePurchased() || Controller.SharedController().isProVersion){
 					GameController.SharedController().CalculateAndSubmitScore();
-				}
-				if(GameController.SharedController().loadingLabel.gameObject.activeSelf){
-					return;
 				}
 				Time.timeScale = 1;
 				

@@ -123,6 +123,11 @@ namespace UnityEngine
 			Host.StartCoroutine(this, routine);
 		}
 
+		public void StopAllCoroutines()
+		{
+			Host.StopCoroutines(this);
+		}
+
 		public void InvokeRepeating(string methodName, float time, float repeatRate)
 		{
 			Host.InvokeRepeating(this, methodName, time, repeatRate);
