@@ -71,11 +71,10 @@ public class TapHandler : MonoBehaviour {
 			break;
 		case "BackButton":
 			Resources.UnloadUnusedAssets();
-			// From a scene not listed, Back goes to the main menu.
+			// From ProfileScene, or from a scene not listed, Back goes to the main menu.
 			string level = "MainMenuScene";
 			switch(Application.loadedLevelName){
 			case "ProfileScene":
-				level = "MainMenuScene";
 				break;
 			case "SelectModeScene":
 				CreateLoadingGroup();

@@ -12,7 +12,7 @@ public class hoMove : MonoBehaviour
 	{
 		if(!stopped)
 		{
-			transform.Translate(transform.forward * speed * Time.deltaTime);
+			transform.Translate(Vector3.forward * speed * Time.deltaTime);
 		}
 	}
 

@@ -329,8 +329,6 @@ namespace UnityEngine
 		// In degrees, turned about z, then x, then y, as the engine's scene files give them.
 		public Vector3 eulerAngles;
 
-		public Vector3 forward { get { return Turn(Vector3.forward); } }
-
 		/// <summary>Moves along the local axes (the engine's default, Space.Self).</summary>
 		public void Translate(Vector3 translation)
 		{
