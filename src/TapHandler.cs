@@ -21,12 +21,12 @@ public class TapHandler : MonoBehaviour {
 		// Swaps child sprites from the "Mobile Cartoon Rock" atlas to "Mobile Cartoon Soil" loaded
 		// from Resources. Sprites with no atlas would throw here.
 		UISprite[] sprites = transform.GetComponentsInChildren<UISprite>();
-		UIAtlas atlasRock = Resources.Load("Mobile Cartoon Soil", typeof(UIAtlas)) as UIAtlas;
+		UIAtlas atlasSoil = Resources.Load("Mobile Cartoon Soil", typeof(UIAtlas)) as UIAtlas;
 
 		foreach (UISprite sprite in sprites) {
 
 			if(sprite.atlas.name.Equals("Mobile Cartoon Rock")){
-				sprite.atlas = atlasRock;
+				sprite.atlas = atlasSoil;
 			}
 		}
 	}
