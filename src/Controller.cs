@@ -661,9 +661,9 @@ public class Controller : MonoBehaviour
 		// same across runtimes. If the hash changed, every saved star entry would be lost.
 		string str = string.Empty + envNumber.GetHashCode() + mission.GetHashCode()  + "stars".GetHashCode();
 		
-		int cost = GetValue(str);
+		int storedValue = GetValue(str);
 		
-		int starVal = cost - envNumber.GetHashCode() - mission.GetHashCode();
+		int starVal = storedValue - envNumber.GetHashCode() - mission.GetHashCode();
 		
 		int value = 3;
 		value = value.GetHashCode();
@@ -1334,22 +1334,22 @@ public float iOSVersion
 		
 		string val = PlayerPrefs.GetString(addKey);
 		
-		string[] array = val.Split('$');
+		string[] fields = val.Split('$');
 		
-		int val2 = 0;
+		int value = 0;
 		
-		if(array.Length <= 1)
+		if(fields.Length <= 1)
 		{
-			val2 = 0;
+			value = 0;
 		}
 		else
 		{
-			// If the middle field fails to parse, TryParse leaves val2 at 0, so a damaged entry
+			// If the middle field fails to parse, TryParse leaves value at 0, so a damaged entry
 			// reads as 0.
-			int.TryParse(array[1], out val2);
+			int.TryParse(fields[1], out value);
 		}
 
-		return val2;
+		return value;
 	}
 	
 	
