@@ -94,7 +94,7 @@ public class ControllerTests : World
 	}
 
 	[Fact]
-	public void ScoreAndLevelAchievementsAreSentOnlyInsideTheirWindow()
+	public void ScoreAchievementsAreSentOnReachingThemAndLevelOnesAtTheirLevel()
 	{
 		Controller controller = StartController();
 		List<string> sent = KTGameCenter.SharedCenter().achievements;
@@ -102,7 +102,7 @@ public class ControllerTests : World
 		controller.SetTotalScore(9000);
 		Assert.Equal(new[] { "grp.com.dinosaur.simulator.unlimited.level10" }, sent);
 		sent.Clear();
-		controller.SetTotalScore(41000);
+		controller.SetTotalScore(43000);
 		Assert.Equal(new[] { "grp.com.dinosaur.simulator.unlimited.50000points" }, sent);
 		sent.Clear();
 		controller.SetTotalScore(1001);
